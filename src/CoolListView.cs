@@ -79,6 +79,14 @@ namespace PocketPodcasts
 			Refresh();
 		}
 
+		/// <summary>
+		/// Up and Down reach KeyDown to move the selection, instead of moving the focus.
+		/// </summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			return keyData == Keys.Up || keyData == Keys.Down || base.IsInputKey(keyData);
+		}
+
 		protected void ScrollBar_ValueChanged(object sender, EventArgs e)
 		{
 			Refresh();			

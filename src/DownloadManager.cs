@@ -18,7 +18,7 @@ namespace PocketPodcasts
 		{
 			base.OnLoad(e);
 
-			foreach (PodcastDownloader downloader in Globals.ActivePodcastDownloaders)
+			foreach (PodcastDownloader2 downloader in Globals.ActivePodcastDownloaders)
 			{
 				DownloadList.Items.Add(downloader.FileName);
 			}
@@ -37,7 +37,7 @@ namespace PocketPodcasts
 		private delegate void DownloadQueueChangedMarshaler(object sender, DownloadQueueChangedEventArgs e);
 		public void OnDownloadQueueChangedCall(object sender, DownloadQueueChangedEventArgs e)
 		{
-			foreach (PodcastDownloader downloader in Globals.ActivePodcastDownloaders)
+			foreach (PodcastDownloader2 downloader in Globals.ActivePodcastDownloaders)
 			{
 				if (!DownloadList.Items.Contains(downloader.FileName))
 					DownloadList.Items.Add(downloader.FileName);

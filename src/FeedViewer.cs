@@ -44,8 +44,6 @@ namespace PocketPodcasts
                 mnuOpen.Click += new EventHandler(mnuDetails_Click);
 
                 MenuItem mnuDelete = new MenuItem();
-                // This item is labelled Download but calls mnuDownload_Click, which asks about
-                // deleting the feed.
                 mnuDelete.Text = "Download";
                 mnuDelete.Click += new EventHandler(mnuDownload_Click);
 
@@ -67,11 +65,7 @@ namespace PocketPodcasts
                 return;
             }
 
-            if (MessageBox.Show("Delete Feed?", null, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
-            {
-                MessageBox.Show("Not implemented");
-                this.Refresh();
-            }
+            DownloadSelectedItem();
         }
 
         private void mnuDetails_Click(object sender, EventArgs e)
@@ -81,7 +75,7 @@ namespace PocketPodcasts
                 return;
             }
 
-            MessageBox.Show("Not implemented");
+            ShowSelectedEpisodeDetails();
         }
 
         private void FeedViewer_MouseDown(object sender, MouseEventArgs e)
@@ -100,8 +94,8 @@ namespace PocketPodcasts
             Refresh();
 
             // A null sender means the call came from the context-menu popup, which only moves the
-            // selection and does not open the details.
-            if (sender != null)
+            // selection and does not open the details; a right click (tap and hold) does the same.
+            if (sender != null && e.Button != MouseButtons.Right)
             {
                 if (isClickedItemWithinRange)
                 {

@@ -17,6 +17,7 @@ namespace PocketPodcasts
 		public static PodcastList DownloadedPodcasts;		
 		public static AppSettings AppSettings;
 		public static ArrayList ActivePodcastDownloaders = new ArrayList();
+		public static DownloadQueueChangedEvent DownloadQueueChanged;
 
 		public static void Load()
 		{

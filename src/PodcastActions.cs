@@ -14,7 +14,17 @@ namespace PocketPodcasts
         {
             if (fileName != null && File.Exists(fileName) == true)
             {
-                Process.Start(fileName, null);
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    // Mono cannot open a document with its handler, so the desktop's opener is run.
+                    ProcessStartInfo startInfo = new ProcessStartInfo("xdg-open", "\"" + fileName.Replace('\\', '/') + "\"");
+                    startInfo.UseShellExecute = false;
+                    Process.Start(startInfo);
+                }
+                else
+                {
+                    Process.Start(fileName, null);
+                }
             }
             else
             {

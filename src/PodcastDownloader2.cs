@@ -25,6 +25,11 @@ namespace PocketPodcasts
         public bool DownloadFailed;
         public bool IsCanceled;
 
+        public string FileName
+        {
+            get { return DestFileName; }
+        }
+
         public PodcastDownloader2(Uri url, PodcastInfo info)
         {
             Url = url;
@@ -103,6 +108,12 @@ namespace PocketPodcasts
             lock (Globals.ActivePodcastDownloaders)
             {
                 Globals.ActivePodcastDownloaders.Remove(this);
+            }
+
+            DownloadQueueChangedEvent queueChanged = Globals.DownloadQueueChanged;
+            if (queueChanged != null)
+            {
+                queueChanged(this, new DownloadQueueChangedEventArgs());
             }
         }
 

@@ -98,8 +98,8 @@ namespace PocketPodcasts
         }
         Refresh();
 			
-        // On a plain tap (not tap and hold), play the selected item
-        if (sender != null)
+        // On a plain tap (not tap and hold, which a right click stands for), play the selected item
+        if (sender != null && e.Button != MouseButtons.Right)
         {
             if (isInView)
             {

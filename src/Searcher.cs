@@ -28,6 +28,7 @@ namespace PocketPodcasts
             // Every call appends a page, so Pages grows with each search.
             ndr = WebSvc.SearchByFieldPlus("searchTags", keywords, page, podcastsPerPage);
             Pages.Add(ndr);
+            Index = Pages.Count - 1;
             return ndr;
         }
 
@@ -35,12 +36,12 @@ namespace PocketPodcasts
         {
             ndr = WebSvc.SearchByFieldPlus(field, keywords, page, podcastsPerPage);
             Pages.Add(ndr);
+            Index = Pages.Count - 1;
             return ndr;
         }
 
         /// <summary>
-        /// Index is never changed here, so this returns the first stored page and throws when no
-        /// search has run.
+        /// The page at Index, which a search moves to its own page; throws when no search has run.
         /// </summary>
         public NameDescRow[] CurrentPage()
         {
@@ -49,12 +50,20 @@ namespace PocketPodcasts
 
         public NameDescRow[] NextPage()
         {
-            return null;
+            if (Index < Pages.Count - 1)
+            {
+                Index++;
+            }
+            return CurrentPage();
         }
 
         public NameDescRow[] BackPage()
         {
-            return null;
+            if (Index > 0)
+            {
+                Index--;
+            }
+            return CurrentPage();
         }
 
         public bool IsFirstPage()

@@ -15,6 +15,13 @@ namespace PocketPodcasts
 			EnableAppropriateMenus();
 		}
 
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			// The list loads its subscriptions once its handle exists, after the constructor's check.
+			EnableAppropriateMenus();
+		}
+
 		public void EnableAppropriateMenus()
 		{
 			if (SubscriptionView.Items.Count == 0)
