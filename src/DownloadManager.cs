@@ -28,6 +28,13 @@ namespace PocketPodcasts
 			this.Invoke(del, new object[] { this, null });
 		}
 
+		protected override void OnClosed(EventArgs e)
+		{
+			// Closed by the user while downloads run: their later changes must not reach this form.
+			Globals.DownloadQueueChanged -= new DownloadQueueChangedEvent(OnDownloadQueueChanged);
+			base.OnClosed(e);
+		}
+
 		private void OnDownloadQueueChanged(object sender, DownloadQueueChangedEventArgs e)
 		{
 			DownloadQueueChangedMarshaler del = new DownloadQueueChangedMarshaler(OnDownloadQueueChangedCall);

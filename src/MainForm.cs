@@ -24,11 +24,11 @@ namespace PocketPodcasts
 		private void MnuRefresh_Click(object sender, EventArgs e)
 		{
 			Globals.Load();
+			PodcastView.ReloadItemsAndRepaint();
 			if (PodcastView.Items.Count == 0)
 				GuiUtil.DisableMenuItems(PodcastMenuItems);
 			else
 				GuiUtil.EnableMenuItems(PodcastMenuItems);
-			PodcastView.ReloadItemsAndRepaint();
 		}
 
 		private void MnuDetails_Click(object sender, EventArgs e)
@@ -41,6 +41,8 @@ namespace PocketPodcasts
 			SubscriptionForm subscriptionForm = new SubscriptionForm();
 			subscriptionForm.Closing += new CancelEventHandler(PodcastView.ReloadItemsAndRepaint);
 			subscriptionForm.ShowDialog();
+			// Downloads may have filled an empty list: its menus follow.
+			MnuRefresh_Click(sender, e);
 		}
 
 		private void MnuExit_Click(object sender, EventArgs e)

@@ -26,7 +26,7 @@ namespace PocketPodcasts.Tests
 		private readonly string settingsFile = Path.Combine(
 			Path.GetDirectoryName(typeof(AppSettings).Assembly.Location), "AppSettings.xml");
 
-		public TempSettings(params PodcastInfo[] downloaded)
+		public TempSettings()
 		{
 			AppSettings settings = new AppSettings();
 			settings.DownloadedPodcastDir = Dir;
@@ -34,16 +34,23 @@ namespace PocketPodcasts.Tests
 			using (TextWriter w = new StreamWriter(settingsFile))
 				new XmlSerializer(typeof(AppSettings)).Serialize(w, settings);
 			Globals.Load();
-			if (downloaded.Length > 0)
-			{
-				PodcastList list = new PodcastList();
-				list.PodcastInfo = downloaded;
-				list.SaveToXml(ListPath);
-				Globals.Load();
-			}
 		}
 
 		public string ListPath { get { return Path.Combine(Dir, "DownloadedPodcasts.xml"); } }
+
+		/// <summary>
+		/// The downloaded list written as given, then loaded as the program starts.
+		/// </summary>
+		public sealed class Saved
+		{
+			public Saved(TempSettings settings, params PodcastInfo[] downloaded)
+			{
+				PodcastList list = new PodcastList();
+				list.PodcastInfo = downloaded;
+				list.SaveToXml(settings.ListPath);
+				Globals.Load();
+			}
+		}
 
 		/// <summary>
 		/// A downloaded episode; its file exists only when asked for.
@@ -191,7 +198,7 @@ namespace PocketPodcasts.Tests
 
 		public DirectoryServer()
 		{
-			string stubs = Path.GetDirectoryName(typeof(DirectoryServer).Assembly.Location);
+			string stubs = AppDomain.CurrentDomain.BaseDirectory;
 			while (!File.Exists(Path.Combine(stubs, "stubs", "server.py")))
 				stubs = Path.GetDirectoryName(stubs);
 			stubs = Path.Combine(stubs, "stubs");
