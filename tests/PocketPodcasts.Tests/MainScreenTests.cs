@@ -156,8 +156,11 @@ namespace PocketPodcasts.Tests
 
 				bool feedsShown = false;
 				screen.On<SubscriptionForm>(feeds => { feedsShown = true; feeds.Close(); });
+				new TempSettings.Saved(settings);
 				User.Menu(form, "Menu", "Feeds...").PerformClick();
 				Assert.True(feedsShown);
+				Assert.Empty(User.Find<PodcastListView>(form).Items);
+				Assert.False(User.Menu(form, "Details").Enabled);
 
 				User.Menu(form, "Menu", "Exit").PerformClick();
 				Assert.True(form.IsDisposed);
