@@ -16,7 +16,7 @@ namespace PocketPodcasts.Tests
 			using (Screen screen = new Screen())
 			{
 				PodcastInfo downloaded = settings.Episode("Episode 1: Welcome", "Tue, 01 Dec 2026 10:00:00 +0000", true);
-				new TempSettings.Saved(settings, downloaded);
+				settings.Save(downloaded);
 				FeedsScreenTests.Subscribe(DirectoryServer.SampleFeed);
 				string[] icons = null;
 				string details = null;

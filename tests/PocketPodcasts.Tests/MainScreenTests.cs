@@ -57,7 +57,7 @@ namespace PocketPodcasts.Tests
 			using (Screen screen = new Screen())
 			{
 				PodcastInfo present = settings.Episode("Present", Newer, true);
-				new TempSettings.Saved(settings, present, settings.Episode("Missing", Older, false));
+				settings.Save(present, settings.Episode("Missing", Older, false));
 				string played = Path.Combine(settings.Dir, "played");
 				File.WriteAllText(Path.Combine(settings.Dir, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + played + "\n");
 				Process.Start("chmod", "+x " + Path.Combine(settings.Dir, "xdg-open")).WaitForExit();
@@ -92,7 +92,7 @@ namespace PocketPodcasts.Tests
 			using (Screen screen = new Screen())
 			{
 				PodcastInfo present = settings.Episode("Present", Newer, true);
-				new TempSettings.Saved(settings, present, settings.Episode("Other", Older, true));
+				settings.Save(present, settings.Episode("Other", Older, true));
 				string shown = null;
 				screen.On<EpisodeDetailsForm>(details =>
 				{
@@ -119,7 +119,7 @@ namespace PocketPodcasts.Tests
 			using (Screen screen = new Screen())
 			{
 				PodcastInfo present = settings.Episode("Present", Newer, true);
-				new TempSettings.Saved(settings, present, settings.Episode("Missing", Older, false));
+				settings.Save(present, settings.Episode("Missing", Older, false));
 				using (MainForm form = new MainForm())
 				{
 					form.Show();
@@ -149,14 +149,14 @@ namespace PocketPodcasts.Tests
 			using (MainForm form = new MainForm())
 			{
 				form.Show();
-				new TempSettings.Saved(settings, settings.Episode("Later", Newer, true));
+				settings.Save(settings.Episode("Later", Newer, true));
 				User.Menu(form, "Menu", "Refresh").PerformClick();
 				Assert.Equal(new[] { "Later" }, Titles(User.Find<PodcastListView>(form)));
 				Assert.True(User.Menu(form, "Menu", "Delete").Enabled);
 
 				bool feedsShown = false;
 				screen.On<SubscriptionForm>(feeds => { feedsShown = true; feeds.Close(); });
-				new TempSettings.Saved(settings);
+				settings.Save();
 				User.Menu(form, "Menu", "Feeds...").PerformClick();
 				Assert.True(feedsShown);
 				Assert.Empty(User.Find<PodcastListView>(form).Items);

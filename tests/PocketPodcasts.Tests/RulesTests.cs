@@ -119,7 +119,7 @@ namespace PocketPodcasts.Tests
 		{
 			using (TempSettings settings = new TempSettings())
 			{
-				new TempSettings.Saved(settings, settings.Episode("Same", "01 Dec 2026 10:00:00 GMT", false));
+				settings.Save(settings.Episode("Same", "01 Dec 2026 10:00:00 GMT", false));
 				string longText = "<p>" + new string('a', 60) + "\r\n<b>" + new string('b', 60) + "</b></p>";
 				FeedViewer viewer = new FeedViewer(new[] {
 					new EpisodeDetails("Same", longText, "01 Dec 2026 10:00:00 GMT", null),

@@ -41,15 +41,12 @@ namespace PocketPodcasts.Tests
 		/// <summary>
 		/// The downloaded list written as given, then loaded as the program starts.
 		/// </summary>
-		public sealed class Saved
+		public void Save(params PodcastInfo[] downloaded)
 		{
-			public Saved(TempSettings settings, params PodcastInfo[] downloaded)
-			{
-				PodcastList list = new PodcastList();
-				list.PodcastInfo = downloaded;
-				list.SaveToXml(settings.ListPath);
-				Globals.Load();
-			}
+			PodcastList list = new PodcastList();
+			list.PodcastInfo = downloaded;
+			list.SaveToXml(ListPath);
+			Globals.Load();
 		}
 
 		/// <summary>
