@@ -57,8 +57,9 @@ namespace PocketPodcasts
 
         void UpdateLatestEpisodeDescription(object parameters) 
         {
-            // The lock covers the web call too, so feeds load one at a time.
-            lock(View)
+            // The lock covers the web call too, so feeds load one at a time. It is taken on the
+            // items, not on the control, which disposing locks.
+            lock(View.Items)
             {
                 int podcastID = ((UpdateLatestEpisodeDescriptionParams)parameters).PodcastID;
                 CoolItem item = ((UpdateLatestEpisodeDescriptionParams)parameters).Item;
@@ -78,9 +79,16 @@ namespace PocketPodcasts
                 }
 
                 ViewRefreshDelegate vrr = new ViewRefreshDelegate(View.Refresh);
-                // Controls may only be refreshed on the UI thread, so the refresh is marshalled
-                // through Invoke.
-                View.Invoke(vrr);
+                // Controls may only be refreshed on the UI thread, so the refresh is posted there
+                // through BeginInvoke, without waiting for it. A list closed while its feed loaded
+                // has no handle left and is not refreshed.
+                try
+                {
+                    View.BeginInvoke(vrr);
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
         }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -30,16 +32,15 @@ namespace PocketPodcasts.Tests
 		}
 
 		/// <summary>
-		/// Waits until every feed has loaded and its work item has left the view, so that the
-		/// form can be disposed.
+		/// Waits until every feed has loaded and its work item has let go of the list.
 		/// </summary>
 		internal static void Settle(SubscriptionListView view)
 		{
 			Screen.WaitFor(() =>
 			{
-				if (!view.CheckIfAllLoaded() || !Monitor.TryEnter(view))
+				if (!view.CheckIfAllLoaded() || !Monitor.TryEnter(view.Items))
 					return false;
-				Monitor.Exit(view);
+				Monitor.Exit(view.Items);
 				return true;
 			});
 		}
@@ -135,6 +136,60 @@ namespace PocketPodcasts.Tests
 					Assert.Equal(new[] { "Only", "Episode 2: Handhelds" }, Column(view, i => i.Description));
 				}
 			}
+		}
+
+		/// <summary>
+		/// Closes the Feeds screen while its feed still loads, lets the feed answer, then uses the
+		/// main screen. The test below runs it in a process of its own: there, as in the program,
+		/// an exception that leaves a thread-pool work item ends the process, which the test
+		/// host's settings prevent.
+		/// </summary>
+		[STAThread]
+		public static int Main()
+		{
+			using (TempSettings settings = new TempSettings())
+			using (DirectoryServer server = new DirectoryServer())
+			using (Screen screen = new Screen())
+			{
+				// A feed that answers only when written: a named pipe behind a file URL.
+				server.AddFeed("slow.xml", "Slow", "Late");
+				string feed = Path.Combine(server.WebDir, "slow.xml");
+				Subscribe("file://" + feed);
+				File.Move(feed, feed + ".txt");
+				Process.Start("mkfifo", "\"" + feed + "\"").WaitForExit();
+
+				SubscriptionListView closed = null;
+				screen.On<SubscriptionForm>(feeds =>
+				{
+					closed = User.Find<SubscriptionListView>(feeds);
+					feeds.Close();
+				});
+				using (MainForm form = new MainForm())
+				{
+					form.Show();
+					User.Menu(form, "Menu", "Feeds...").PerformClick();
+					Assert.Equal(SubscriptionListViewHelper.WaitingMsg, ((CoolItem)closed.Items[0]).Description);
+
+					Process.Start("cp", string.Format("\"{0}.txt\" \"{0}\"", feed)).WaitForExit();
+					Settle(closed);
+					settings.Save(settings.Episode("Still here", "", true));
+					User.Menu(form, "Menu", "Refresh").PerformClick();
+					Assert.Equal("Still here", ((CoolItem)User.Find<PodcastListView>(form).Items[0]).Title);
+				}
+			}
+			return 0;
+		}
+
+		[Fact]
+		public void ClosingTheScreenWhileAFeedLoadsLeavesTheProgramRunning()
+		{
+			// Where the build put it: the test host may run a shadow copy.
+			string program = new Uri(typeof(FeedsScreenTests).Assembly.CodeBase).LocalPath;
+			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + program + "\"");
+			start.UseShellExecute = false;
+			Process run = Process.Start(start);
+			run.WaitForExit();
+			Assert.Equal(0, run.ExitCode);
 		}
 
 		[Fact]
