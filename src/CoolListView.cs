@@ -106,6 +106,10 @@ namespace PocketPodcasts
 			}
 			// Paint draws into this bitmap, so a Resize must happen before the first paint with
 			// items.
+			if(ListRendering != null)
+			{
+				ListRendering.Dispose();
+			}
 			ListRendering = new Bitmap(DrawWidth, Height);
 		}
 
@@ -129,6 +133,7 @@ namespace PocketPodcasts
 				brush = new SolidBrush(SystemColors.Highlight);
 				g.FillRectangle(brush, 0, 1 + (SelectedItemIndex - ScrollBar.Value) * ItemHeightPixels, 
 					DrawWidth, ItemHeightPixels);
+				brush.Dispose();
 			}
 
 			Pen pen = new Pen(Color.DarkGray);
@@ -147,8 +152,9 @@ namespace PocketPodcasts
 			int k = ScrollBar.Value;
 			for( ; k < endY; k++)
 			{
-				Bitmap image = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().
-					GetManifestResourceStream(((CoolItem)Items[k]).IconResourceString));
+				System.IO.Stream icon = System.Reflection.Assembly.GetExecutingAssembly().
+					GetManifestResourceStream(((CoolItem)Items[k]).IconResourceString);
+				Bitmap image = new Bitmap(icon);
 
 				ImageAttributes attr = new ImageAttributes();
 				
@@ -159,6 +165,9 @@ namespace PocketPodcasts
 					new Rectangle(2, j + 3, image.Width, image.Height), 
 					0, 0, image.Width, image.Height,
 					GraphicsUnit.Pixel, attr);
+				attr.Dispose();
+				image.Dispose();
+				icon.Close();
 
 				// Title
 				g.DrawString(
@@ -187,6 +196,11 @@ namespace PocketPodcasts
 				g.DrawLine(pen, 0, j, DrawWidth, j);
 				j++;
 			}
+			g.Dispose();
+			pen.Dispose();
+			BoldFont.Dispose();
+			RegFont.Dispose();
+			b.Dispose();
 			e.Graphics.DrawImage(ListRendering, 0,0);
 		}
 

@@ -44,6 +44,8 @@ namespace PocketPodcasts
 		private delegate void DownloadQueueChangedMarshaler(object sender, DownloadQueueChangedEventArgs e);
 		public void OnDownloadQueueChangedCall(object sender, DownloadQueueChangedEventArgs e)
 		{
+			// Refilled from the active list, so a finished download leaves it.
+			DownloadList.Items.Clear();
 			foreach (PodcastDownloader2 downloader in Globals.ActivePodcastDownloaders)
 			{
 				if (!DownloadList.Items.Contains(downloader.FileName))

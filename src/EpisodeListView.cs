@@ -22,6 +22,13 @@ namespace PocketPodcasts
 
 			LoadRssFeed(new Uri(PodcastRow.rss));
 
+			// No channel of the series' title, or a feed it cannot read, shows no episodes.
+			if(PodcastChannel == null)
+			{
+				PodcastGuiUtil.Invalidate(this);
+				return;
+			}
+
 			bool progressBarNeedsInitializing = true;
 			
 			foreach (RssItem episode in PodcastChannel.Items)
@@ -53,17 +60,21 @@ namespace PocketPodcasts
 
 		public void LoadRssFeed(Uri rssLink)
 		{
+			// The previous series' channel must not stand in for this one.
+			podcastChannel = null;
 			if (rssLink.Scheme == Uri.UriSchemeHttp)
 			{
 				WebRequest request = WebRequest.Create(rssLink);
-				WebResponse response = request.GetResponse();
-				RssFeed rssFeed = RssFeed.Read(response.GetResponseStream());
-
-				foreach (RssChannel channel in rssFeed.Channels)
+				using (WebResponse response = request.GetResponse())
 				{
-					if (channel.Title == this.PodcastRow.title)
+					RssFeed rssFeed = RssFeed.Read(response.GetResponseStream());
+
+					foreach (RssChannel channel in rssFeed.Channels)
 					{
-						podcastChannel = channel;
+						if (channel.Title == this.PodcastRow.title)
+						{
+							podcastChannel = channel;
+						}
 					}
 				}
 			}

@@ -115,7 +115,7 @@ namespace PocketPodcasts
 
         private void FeedViewer_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return)
+            if (e.KeyCode == Keys.Return && Items.Count > 0)
             {
                 ShowSelectedEpisodeDetails();
             }
@@ -125,7 +125,7 @@ namespace PocketPodcasts
         {
             // Runs a synthetic tap at the pointer's row so the held row becomes selected before
             // the menu acts on it.
-            this.FeedViewer_MouseDown(null, new MouseEventArgs(MouseButtons.None, 0, 0, this.Parent.PointToClient(Control.MousePosition).Y, 0));
+            this.FeedViewer_MouseDown(null, new MouseEventArgs(MouseButtons.None, 0, 0, this.PointToClient(Control.MousePosition).Y, 0));
         }
 
         internal void DownloadSelectedItem()

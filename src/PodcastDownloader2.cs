@@ -51,8 +51,11 @@ namespace PocketPodcasts
         public void DownloadAsync()
         {
             // Registered before the work item is queued so the download already appears in the
-            // active list when the manager dialog opens.
-            Globals.ActivePodcastDownloaders.Add(this);
+            // active list when the manager dialog opens; locked as the finished one's Remove is.
+            lock (Globals.ActivePodcastDownloaders)
+            {
+                Globals.ActivePodcastDownloaders.Add(this);
+            }
             ThreadPool.QueueUserWorkItem(new WaitCallback(Download));
         }
 
@@ -131,9 +134,12 @@ namespace PocketPodcasts
                 {
                     writer.Write(buff, 0, kbRead);
                     bytesRead += kbRead;
-                    // Example: 2,097,152 of 4,194,304 bytes gives 50. A stream length of zero here
-                    // would throw a DivideByZeroException.
-                    PercentCompleted = Convert.ToInt32(bytesRead * 100 / streamLength);
+                    // Example: 2,097,152 of 4,194,304 bytes gives 50. A missing length (-1) leaves
+                    // the percentage and the seconds remaining at 0.
+                    if (streamLength > 0)
+                    {
+                        PercentCompleted = Convert.ToInt32(bytesRead * 100 / streamLength);
+                    }
                     TimeSpan diffTime = DateTime.Now - StartTime;
                     if (diffTime.TotalSeconds > 0)
                     {
@@ -141,7 +147,7 @@ namespace PocketPodcasts
                         // time spent waiting for the server lowers the figure.
                         KBps = Convert.ToInt32(bytesRead / 1024 / diffTime.TotalSeconds);
                     }
-                    if (KBps > 0)
+                    if (KBps > 0 && streamLength > 0)
                     {
                         // Remaining KB divided by average KB/s; example: 3072 KB left at 128 KB/s
                         // gives 24 seconds.

@@ -122,7 +122,7 @@ namespace PocketPodcasts
         // the menu opens.
         PodcastListView_MouseDown(null, new MouseEventArgs(
             MouseButtons.None, 0, 0, 
-            Parent.PointToClient(Control.MousePosition).Y, 0));
+            PointToClient(Control.MousePosition).Y, 0));
     }
 
     /// <summary>

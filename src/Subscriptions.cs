@@ -128,9 +128,10 @@ namespace PocketPodcasts
 					// The extra type lets ArrayList elements serialize as SubscriptionInfo.
 					XmlSerializer xser = new XmlSerializer(typeof(ArrayList), new Type[] {typeof(SubscriptionInfo)});
 
-					TextWriter w = new StreamWriter(xmlLoc);
-					xser.Serialize(w, SubscriptionList);
-					w.Close();
+					using (TextWriter w = new StreamWriter(xmlLoc))
+					{
+						xser.Serialize(w, SubscriptionList);
+					}
 					return true;
 				}
 				return false;

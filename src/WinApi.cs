@@ -20,7 +20,7 @@ namespace PocketPodcasts
 			IntPtr mediaPlayerWnd = FindWindow(null, ("Windows Media").ToCharArray());
 
 			// Post the messages that close this window.
-			const int message = 0x0110;
+			const int message = 0x0111; // WM_COMMAND
 			int command = 0x800C;
 			PostMessage(mediaPlayerWnd, message, command, 0);
 			int WM_CLOSE = 0x0010;

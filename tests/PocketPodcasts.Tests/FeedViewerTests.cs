@@ -40,6 +40,9 @@ namespace PocketPodcasts.Tests
 				Assert.Equal(new[] { "PocketPodcasts.feedEpisode.bmp", "PocketPodcasts.feedEpisodeGray.bmp" }, icons);
 				Assert.Equal("Sample Podcast\r\nTue, 08 Dec 2026 10:00:00 +0000\r\n\r\nEpisode 2: Handhelds\r\n\r\n"
 					+ "Carrying podcasts everywhere.", details);
+
+				// A feed without episodes: Enter opens nothing.
+				User.Press(new FeedViewer(new EpisodeDetails[0], "Empty"), Keys.Return);
 			}
 		}
 

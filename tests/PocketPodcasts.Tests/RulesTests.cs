@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using PocketPodcasts.net.jalvovan.pocketpodcasts;
 using Xunit;
 
@@ -133,7 +136,7 @@ namespace PocketPodcasts.Tests
 		}
 
 		[Fact]
-		public void DownloaderReportsProgressOnAKnownLengthAndTellsTheQueue()
+		public void DownloaderReportsProgressOnAKnownLengthKeepsAnUnknownOneAndTellsTheQueue()
 		{
 			using (TempSettings settings = new TempSettings())
 			using (DirectoryServer server = new DirectoryServer())
@@ -162,6 +165,33 @@ namespace PocketPodcasts.Tests
 				Assert.Same(downloader, told);
 				Assert.Equal(5 * 1024 * 1024 / 2, new FileInfo(info.FilePath.Replace('\\', '/')).Length);
 				Assert.Equal(new[] { "Download completed." }, screen.Shown);
+
+				// A host that sends no length and closes at the end, past the 21 MB where the
+				// percentage of a -1 length overflowed.
+				TcpListener host = new TcpListener(IPAddress.Loopback, 0);
+				host.Start();
+				ThreadPool.QueueUserWorkItem(delegate
+				{
+					using (TcpClient client = host.AcceptTcpClient())
+					using (NetworkStream stream = client.GetStream())
+					{
+						stream.Read(new byte[4096], 0, 4096);
+						byte[] head = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n");
+						stream.Write(head, 0, head.Length);
+						stream.Write(new byte[22 * 1024 * 1024], 0, 22 * 1024 * 1024);
+					}
+				});
+				PodcastInfo unsized = settings.Episode("unsized", "02 Dec 2026 10:00:00 GMT", false);
+				PodcastDownloader2 unknown = new PodcastDownloader2(
+					new Uri("http://127.0.0.1:" + ((IPEndPoint)host.LocalEndpoint).Port + "/unsized.mp3"), unsized);
+				unknown.Download();
+				host.Stop();
+
+				Assert.Equal(new[] { "Download completed.", "Download completed." }, screen.Shown);
+				Assert.Equal(22 * 1024 * 1024, new FileInfo(unsized.FilePath.Replace('\\', '/')).Length);
+				Assert.Equal(0, unknown.PercentCompleted);
+				Assert.Equal(0, unknown.SecondsRemaining);
+				Assert.True(PodcastList.LoadFromXml(settings.ListPath).Contains("unsized", unsized.PubDate));
 			}
 		}
 	}
