@@ -39,16 +39,16 @@ namespace PocketPodcasts
                 ContextMenu menu = new ContextMenu();
                 menu.Popup += new EventHandler(tapAndHoldMenu_Popup);
 
-                MenuItem mnuOpen = new MenuItem();
-                mnuOpen.Text = "Details";
-                mnuOpen.Click += new EventHandler(mnuDetails_Click);
+                MenuItem mnuDetails = new MenuItem();
+                mnuDetails.Text = "Details";
+                mnuDetails.Click += new EventHandler(mnuDetails_Click);
 
-                MenuItem mnuDelete = new MenuItem();
-                mnuDelete.Text = "Download";
-                mnuDelete.Click += new EventHandler(mnuDownload_Click);
+                MenuItem mnuDownload = new MenuItem();
+                mnuDownload.Text = "Download";
+                mnuDownload.Click += new EventHandler(mnuDownload_Click);
 
-                menu.MenuItems.Add(mnuOpen);
-                menu.MenuItems.Add(mnuDelete);
+                menu.MenuItems.Add(mnuDetails);
+                menu.MenuItems.Add(mnuDownload);
 
                 this.ContextMenu = menu;
 
@@ -80,7 +80,7 @@ namespace PocketPodcasts
 
         private void FeedViewer_MouseDown(object sender, MouseEventArgs e)
         {
-            // Maps the tap's Y to a row, then adds the scroll offset; example: Y=70 with 30-pixel
+            // Maps the tap's Y to a row, then adds the scroll offset; example: Y=70 with 34-pixel
             // rows and scroll 5 gives index 7.
             int clickedItemIndex = e.Y / ItemHeightPixels + ScrollBar.Value;
             int numDisplayableItems = Items.Count < this.MaxDisplayableItems ? Items.Count : this.MaxDisplayableItems;
