@@ -145,12 +145,12 @@ namespace PocketPodcasts
 			int iIconWidth = 23;
 			
 			// Index one past the last visible item.
-			int endY = Items.Count <= MaxDisplayableItems ?
+			int endIndex = Items.Count <= MaxDisplayableItems ?
 				Items.Count : ScrollBar.Value + MaxDisplayableItems;
 			
-			int j = 1;
+			int y = 1;
 			int k = ScrollBar.Value;
-			for( ; k < endY; k++)
+			for( ; k < endIndex; k++)
 			{
 				System.IO.Stream icon = System.Reflection.Assembly.GetExecutingAssembly().
 					GetManifestResourceStream(((CoolItem)Items[k]).IconResourceString);
@@ -162,7 +162,7 @@ namespace PocketPodcasts
 				attr.SetColorKey(Color.Red, Color.Red);
 
 				g.DrawImage(image, 
-					new Rectangle(2, j + 3, image.Width, image.Height), 
+					new Rectangle(2, y + 3, image.Width, image.Height), 
 					0, 0, image.Width, image.Height,
 					GraphicsUnit.Pixel, attr);
 				attr.Dispose();
@@ -175,26 +175,26 @@ namespace PocketPodcasts
 					BoldFont, 
 					b, 
 					iIconWidth, 
-					j);
+					y);
 
 
 				// Row layout: title at +0, description at +15, divider at +33, next row at +34,
 				// matching ItemHeightPixels.
-				j += 15;
+				y += 15;
 				// Description
 				g.DrawString(
 					((CoolItem)Items[k]).Description, 
 					RegFont, 
 					b, 
 					iIconWidth, 
-					j);
+					y);
 
-				j += 18;
+				y += 18;
 
 
 				// Horizontal Line
-				g.DrawLine(pen, 0, j, DrawWidth, j);
-				j++;
+				g.DrawLine(pen, 0, y, DrawWidth, y);
+				y++;
 			}
 			g.Dispose();
 			pen.Dispose();

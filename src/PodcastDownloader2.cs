@@ -125,15 +125,15 @@ namespace PocketPodcasts
             using (Stream writer = new FileStream(fileName, FileMode.Create))
             {
                 byte[] buff = new byte[4096];
-                int kbRead;
+                int bufferBytes;
                 long bytesRead = 0;
 
                 // The cancel flag is checked before each 4096-byte read, so cancelling takes
                 // effect within one buffer.
-                while (!WantToCancel && (kbRead = stream.Read(buff, 0, buff.Length)) > 0)
+                while (!WantToCancel && (bufferBytes = stream.Read(buff, 0, buff.Length)) > 0)
                 {
-                    writer.Write(buff, 0, kbRead);
-                    bytesRead += kbRead;
+                    writer.Write(buff, 0, bufferBytes);
+                    bytesRead += bufferBytes;
                     // Example: 2,097,152 of 4,194,304 bytes gives 50. A missing length (-1) leaves
                     // the percentage and the seconds remaining at 0.
                     if (streamLength > 0)

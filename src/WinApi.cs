@@ -20,9 +20,9 @@ namespace PocketPodcasts
 			IntPtr mediaPlayerWnd = FindWindow(null, ("Windows Media").ToCharArray());
 
 			// Post the messages that close this window.
-			const int message = 0x0111; // WM_COMMAND
+			const int WM_COMMAND = 0x0111;
 			int command = 0x800C;
-			PostMessage(mediaPlayerWnd, message, command, 0);
+			PostMessage(mediaPlayerWnd, WM_COMMAND, command, 0);
 			int WM_CLOSE = 0x0010;
 			PostMessage(mediaPlayerWnd, WM_CLOSE, 0, 0);
 		}
