@@ -137,7 +137,7 @@ namespace PocketPodcasts
             {
                 try
                 {
-                    string repr = this.PubDate.ToString();
+                    string repr = this.PubDate;
                     // Fallback replaces the last five characters, for example a "+0000" offset,
                     // with "GMT" before parsing again.
                     repr = repr.Substring(0,repr.Length - 5);

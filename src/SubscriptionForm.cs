@@ -42,7 +42,7 @@ namespace PocketPodcasts
 				SubscriptionView.Refresh();
 				return;
 			}
-			MessageBox.Show("Please wait until feeds are loaded.");
+			MessageBox.Show(SubscriptionListViewHelper.UserWaitUntilLoadedMsg);
 		}
 
 		private void MnuRefresh_Click(object sender, EventArgs e)

@@ -18,7 +18,7 @@ namespace PocketPodcasts
 		public Subscriptions()
 		{
 			// Needs Globals.Load to have run, since the path comes from AppSettings.
-			xmlLoc = Globals.AppSettings.DownloadedPodcastDir + "\\" + "Subscriptions" + ".xml";
+			xmlLoc = Globals.AppSettings.DownloadedPodcastDir + "\\Subscriptions.xml";
 		}
 
 		public void LoadSubscriptions()
@@ -104,10 +104,8 @@ namespace PocketPodcasts
 			{
 				if(value == null)
 					return;
-				SubscriptionInfo[] subscriptionInfo = value;
-
 				SubscriptionList.Clear();
-				foreach(SubscriptionInfo si in subscriptionInfo)
+				foreach(SubscriptionInfo si in value)
 				{
 					SubscriptionList.Add(si);
 				}
